@@ -25,9 +25,8 @@ public class MovementScript : MonoBehaviour
     {
         //movement with custom startpoint and endpoint
         float journey = speed * Time.deltaTime;
-        // Starts from startPoint every frame, so the object stays at most speed × deltaTime away
-        // from it. At 10 speed and 60 fps that is about 0.17 units.
-        transform.position = Vector2.MoveTowards(startPoint.position, endPoint.position, journey);
+        // One step a frame from where the object stands, stopping at endPoint.
+        transform.position = Vector2.MoveTowards(transform.position, endPoint.position, journey);
     }
 
     void OnGUI() //moving function called as we're using OnGUI function

@@ -3,7 +3,7 @@ using UnityEngine;
 public class TempEnemyMovement : MonoBehaviour
 {
     /// <summary>
-    /// Read in Start, but nothing shown here moves the body with it or with moveSpeed.
+    /// Read in Start; Update sets its velocity from moveSpeed and changeDirection.
     /// </summary>
     private Rigidbody2D enemy;
     public float moveSpeed; // enemy move speed
@@ -36,6 +36,16 @@ public class TempEnemyMovement : MonoBehaviour
     // update is called once per frame
     void Update()
     {
+        // move right after hitting leftWall, left after rightWall and at the start
+        if (changeDirection)
+        {
+            enemy.velocity = Vector2.right * moveSpeed;
+        }
+        else
+        {
+            enemy.velocity = Vector2.left * moveSpeed;
+        }
+
         // fire a bullet every 1.5 seconds
         timer += Time.deltaTime;
         if (timer >= 1.5)

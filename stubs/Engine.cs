@@ -37,6 +37,8 @@ namespace UnityEngine
             heldBefore.Clear();
         }
 
+        // One frame: a pending scene, Start, the bodies' moves, contacts, Update, OnGUI, and last
+        // what Destroy marked.
         public static void Frame()
         {
             if (loading != null)
@@ -74,7 +76,7 @@ namespace UnityEngine
             Time.frameCount++;
         }
 
-        internal static IEnumerable<T> Live<T>()
+        internal static List<T> Live<T>()
         {
             return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
         }
@@ -94,7 +96,7 @@ namespace UnityEngine
         // Each pair that begins to overlap, with a body on at least one side, is told once.
         static void Contacts()
         {
-            var colliders = Live<BoxCollider2D>().ToList();
+            List<BoxCollider2D> colliders = Live<BoxCollider2D>();
             var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {

@@ -270,12 +270,16 @@ public class GameTests
     {
         Load("LevelOne");
         GameObject ship = Spawned("EnemySpreadshotLR(Clone)");
-        Spawned("EnemyBulletLeft(Clone)");
+        int spawned = Time.frameCount;
+        Transform left = Spawned("EnemyBulletLeft(Clone)").transform;
+        Assert.InRange(Time.frameCount - spawned, 88, 92);
         Vector3 at = ship.transform.position;
         Assert.NotEqual(0f, at.x);
         Assert.Equal(at + new Vector3(-0.5f, -0.8f, 0f), At("EnemyBulletLeft(Clone)"));
         Assert.Contains(at + new Vector3(0f, -0.8f, 0f), All("EnemyBullet(Clone)").Select(t => t.position));
         Assert.Equal(at + new Vector3(0.5f, -0.8f, 0f), At("EnemyBulletRight(Clone)"));
+        Until(() => All("EnemyBulletLeft(Clone)").Any(t => t != left));
+        Assert.InRange(Time.frameCount - spawned, 178, 182);
     }
 
     [Fact]

@@ -12,6 +12,7 @@ public class LeftRightMovement : MonoBehaviour
     [SerializeField] private float moveSpeed;
 
     private bool changeDirection;
+    private bool shot; // set by the first hit, as Destroy waits for the end of the frame
     private Rigidbody2D enemy;
     public GameObject dronePowerup;
     public GameObject healthPowerup;
@@ -51,9 +52,10 @@ public class LeftRightMovement : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // Only layer 6 destroys this ship. Other layers are ignored.
-        if(collision.gameObject.layer == 6)
+        // Only layer 6 destroys this ship, on its first hit. Other layers are ignored.
+        if(collision.gameObject.layer == 6 && !shot)
         {
+            shot = true;
             DropPowerup();
         }
     }

@@ -3,6 +3,7 @@ using UnityEngine;
 public class MoveDownRight : MonoBehaviour
 {
     private Rigidbody2D enemy;
+    private bool shot; // set by the first hit, as Destroy waits for the end of the frame
     public float moveSpeed;
     public float downAngle;
     public float rightAngle;
@@ -28,9 +29,11 @@ public class MoveDownRight : MonoBehaviour
         {
             Destroy(gameObject);
         }
-        // Checked separately from layer 9. Layer 6 goes through DropPowerup, which adds the score.
-        if(collision.gameObject.layer == 6)
+        // Checked separately from layer 9. The first layer 6 hit goes through DropPowerup, which
+        // adds the score.
+        if(collision.gameObject.layer == 6 && !shot)
         {
+            shot = true;
             DropPowerup();
         }
     }

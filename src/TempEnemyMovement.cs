@@ -81,6 +81,6 @@ public class TempEnemyMovement : MonoBehaviour
     // spawns an enemy bullet at the spawn point
     public void Fire()
     {
-        bulletInstance = Instantiate<GameObject>(enemyBullet, enemyBulletSpawn.position, transform.rotation);
+        bulletInstance = Instantiate(enemyBullet, enemyBulletSpawn.position, transform.rotation);
     }
 }
